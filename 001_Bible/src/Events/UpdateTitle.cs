@@ -1,0 +1,11 @@
+using Prism.Events;
+
+namespace Bible.Events
+{
+    /// <summary>
+    /// Published with the new title text.
+    /// </summary>
+    public class UpdateTitle : PubSubEvent<string>
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Prism.Events;
+
+namespace Bible.Events
+{
+    /// <summary>
+    /// Published with the new toggle state.
+    /// </summary>
+    public class UpdateToogled : PubSubEvent<bool>
+    {
+    }
+}

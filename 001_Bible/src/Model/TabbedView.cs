@@ -1,0 +1,56 @@
+using Bible.Interface;
+using Prism.Services;
+using System.Collections.Generic;
+using Xamarin.Forms;
+
+namespace Bible.Model
+{
+    /// <summary>
+    /// One tab of verses; choosing a new verse hands it to Addition for display.
+    /// </summary>
+    public class TabbedView
+    {
+        string _title;
+        public string Title
+        {
+            get { return _title; }
+            set { _title = value; }
+        }
+        string _name;
+        public string Name
+        {
+            get { return _name; }
+            set { _name = value; }
+        }
+        public List<Verse> ListVerses { get; set; }
+        Verse _selectedVerse;
+        IAddition _addtion;
+        public Verse SelectedVerse
+        {
+            get
+            {
+
+                return _selectedVerse;
+            }
+
+            set
+            {
+                // Picking the same verse again does not display it a second time.
+                if (_selectedVerse != value)
+                {
+                    _selectedVerse = value;
+
+                    // _addtion is set only in the constructor, so every instance has one.
+                    _addtion.Display(SelectedVerse);
+                }
+
+            }
+        }
+
+        public TabbedView(IPageDialogService _dialog)
+        {
+            _addtion = new Addition(_dialog);
+        }
+    }
+
+}

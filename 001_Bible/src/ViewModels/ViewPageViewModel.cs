@@ -1,0 +1,36 @@
+using System;
+using Prism.Mvvm;
+using Prism.Navigation;
+using Prism.Services;
+
+namespace Bible.ViewModels
+{
+   public class ViewPageViewModel : BindableBase, INavigationAware
+    {
+
+        public string Version { get; set; }
+        public string Path { get; set; }
+        public string Color { get; set; }
+        public string Licence { get; set; }
+        public string Title { get; set; } = "Multi Version Bible";
+        public ViewPageViewModel()
+        {
+
+        }
+
+        public void OnNavigatedFrom(NavigationParameters parameters)
+        {
+        }
+
+        public void OnNavigatedTo(NavigationParameters parameters)
+        {
+
+
+              // Expects a Files object under "file". The "as" cast yields null for any other type.
+              // Version has no change notice, so bindings read only its value at bind time.
+              var file= parameters["file"] as Model.Files;
+              Version = file.Name;
+            
+        }
+    }
+}
