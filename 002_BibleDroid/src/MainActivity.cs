@@ -3,9 +3,6 @@ using System;
 using Android.App;
 using Android.Content.PM;
 using Android.OS;
-using Android.Runtime;
-using Android.Views;
-using Android.Widget;
 
 namespace Bible.Droid
 {

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Xamarin.Forms;
 using Prism.Events;
-using Bible.Helper;
 
 namespace Bible.ViewModels
 {

@@ -4,7 +4,6 @@ using Plugin.Share;
 using Plugin.Share.Abstractions;
 using Prism.Commands;
 using Prism.Events;
-using Prism.Logging;
 using Prism.Mvvm;
 using Prism.Navigation;
 using Prism.Services;
