@@ -31,6 +31,15 @@ namespace Bible
         {
             Container.RegisterTypeForNavigation<MyNavigationPage>();
             Container.RegisterTypeForNavigation<StartPage>();
+            Container.RegisterTypeForNavigation<MultiViewPage>();
+            Container.RegisterTypeForNavigation<ViewPage>();
+            Container.RegisterTypeForNavigation<LoadingPage>();
+            Container.RegisterTypeForNavigation<BooksPage>();
+            Container.RegisterTypeForNavigation<ChaptersPage>();
+            Container.RegisterTypeForNavigation<MyMasterDetailPage>();
+            Container.RegisterTypeForNavigation<VersesPage>();
+            Container.RegisterTypeForNavigation<TabbedVerses>();
+            Container.RegisterTypeForNavigation<DiplaySettingsPage>();
         }
 
         protected override void OnInitialized()

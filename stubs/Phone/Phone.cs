@@ -18,7 +18,7 @@ using Xamarin.Forms.Internals;
 public static class Phone
 {
     static readonly Queue<Action<string>> Dialogs = new Queue<Action<string>>();
-    static long _hostTimers;
+    static long _hostTimers, _hostThreads;
 
     static Phone()
     {
@@ -40,7 +40,9 @@ public static class Phone
     /// <summary>Starts the app and runs the commands on standard input; returns the activity started.</summary>
     public static Activity Run()
     {
+        SynchronizationContext.SetSynchronizationContext(null);
         _hostTimers = Timer.ActiveCount;
+        _hostThreads = BusyThreads();
         var home = Path.Combine(Environment.GetEnvironmentVariable("HOME"), ".bible");
         Environment.SetEnvironmentVariable("HOME", home);
         Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.DoNotVerify));
@@ -88,7 +90,8 @@ public static class Phone
                 var item = Chain().SelectMany(p => p.ToolbarItems).FirstOrDefault(t => t.Text == text);
                 var button = Walk(Shown()).OfType<Button>().FirstOrDefault(b => b.Text == text);
                 if (item?.IsEnabled == true) ((IMenuItemController)item).Activate();
-                else if (item == null && button.IsEnabled) ((IButtonController)button).SendClicked();
+                else if (item == null && (button ?? throw new ArgumentException("nothing to press: " + text)).IsEnabled)
+                    ((IButtonController)button).SendClicked();
                 break;
             case "type":
                 var field = Walk(Shown()).Where(e => e is InputView || e is Picker || e is DatePicker).ElementAt(Number());
@@ -120,19 +123,24 @@ public static class Phone
         }
     }
 
-    /// <summary>Waits until no work is queued, running or timed (beyond the host's own timers) for a while.</summary>
+    /// <summary>Waits until no work is queued, running or timed (beyond the host's own) for a while.</summary>
     static void Settle()
     {
-        long last = -1;
-        for (int quiet = 0, i = 0; quiet < 5 && i < 500; i++)
+        for (int quiet = 0, i = 0; quiet < 5 && i < 1000; i++)
         {
             var main = Application.Current?.MainPage;
             if (main != null) main.IsPlatformEnabled = true;
             Thread.Sleep(10);
-            long done = ThreadPool.CompletedWorkItemCount;
-            quiet = ThreadPool.PendingWorkItemCount == 0 && Timer.ActiveCount <= _hostTimers && done == last ? quiet + 1 : 0;
-            last = done;
+            var idle = ThreadPool.PendingWorkItemCount == 0 && Timer.ActiveCount <= _hostTimers && BusyThreads() <= _hostThreads;
+            quiet = idle ? quiet + 1 : 0;
         }
+    }
+
+    static long BusyThreads()
+    {
+        ThreadPool.GetMaxThreads(out var most, out _);
+        ThreadPool.GetAvailableThreads(out var available, out _);
+        return most - available;
     }
 
     /// <summary>The pages on screen, from the main page down to the one whose views are shown.</summary>

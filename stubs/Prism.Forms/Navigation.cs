@@ -5,6 +5,7 @@
 // uncovered.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 
@@ -42,30 +43,17 @@ namespace Prism.Navigation
         public async Task NavigateAsync(string name, NavigationParameters parameters = null, bool? useModalNavigation = null, bool animated = true)
         {
             parameters = parameters ?? new NavigationParameters();
-            var left = Shown(Application.Current.MainPage);
+            var left = Application.Current.MainPage;
             var host = Page ?? Application.Current.MainPage;
-            var pages = new List<Page>();
-            foreach (var segment in name.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
-            {
-                var page = _container.CreatePage(segment);
-                if (page is NavigationPage navigation)
-                    navigation.Popped += (s, e) => Notify(Shown(navigation), new NavigationParameters(), false);
-                if (pages.Count == 0 && (name.StartsWith("/") || host == null))
-                    Application.Current.MainPage = page;
-                else if (host is MasterDetailPage master)
-                {
-                    master.Detail = page;
-                    master.IsPresented = false;
-                }
-                else if (Holder(host) is NavigationPage holder && useModalNavigation != true)
-                    await holder.PushAsync(page, animated);
-                else
-                    await Application.Current.MainPage.Navigation.PushModalAsync(page, animated);
-                pages.Add(page);
-                host = page;
-            }
+            var pages = name.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries).Select(_container.CreatePage).ToList();
+            foreach (var navigation in pages.OfType<NavigationPage>())
+                navigation.Popped += (s, e) => Notify(navigation, new NavigationParameters(), false);
+            // Built from the last page up: a MasterDetailPage gets its Detail before it is placed.
+            for (int i = pages.Count - 1; i > 0; i--) await Place(pages[i - 1], pages[i], false, animated);
+            if (name.StartsWith("/") || host == null) Application.Current.MainPage = pages[0];
+            else await Place(host, pages[0], useModalNavigation == true, animated);
             Notify(left, parameters, true);
-            foreach (var page in pages) Notify(page, parameters, false);
+            Notify(pages[0], parameters, false);
         }
 
         public async Task<bool> GoBackAsync(NavigationParameters parameters = null)
@@ -75,13 +63,26 @@ namespace Prism.Navigation
             {
                 var left = await app.Navigation.PopModalAsync();
                 Notify(left, parameters ?? new NavigationParameters(), true);
-                Notify(Shown(app), parameters ?? new NavigationParameters(), false);
+                Notify(app, parameters ?? new NavigationParameters(), false);
                 return true;
             }
             if (!(Holder(Page ?? app) is NavigationPage holder) || holder.StackDepth < 2) return false;
             Notify(holder.CurrentPage, parameters ?? new NavigationParameters(), true);
             await holder.PopAsync();
             return true;
+        }
+
+        static async Task Place(Page host, Page page, bool modal, bool animated)
+        {
+            if (host is MasterDetailPage master)
+            {
+                master.Detail = page;
+                master.IsPresented = false;
+            }
+            else if (Holder(host) is NavigationPage holder && !modal)
+                await holder.PushAsync(page, animated);
+            else
+                await Application.Current.MainPage.Navigation.PushModalAsync(page, animated);
         }
 
         /// <summary>The NavigationPage that holds the page, or the page itself when it is one.</summary>
@@ -91,11 +92,7 @@ namespace Prism.Navigation
             return page;
         }
 
-        static Page Shown(Page page)
-        {
-            return page is NavigationPage navigation ? navigation.CurrentPage : page;
-        }
-
+        /// <summary>Tells the page, its view model and the page it shows (a Detail, a current page).</summary>
         static void Notify(Page page, NavigationParameters parameters, bool from)
         {
             if (page == null) return;
@@ -106,6 +103,7 @@ namespace Prism.Navigation
                 else aware.OnNavigatedTo(parameters);
             }
             if (page is MasterDetailPage master) Notify(master.Detail, parameters, from);
+            if (page is NavigationPage navigation) Notify(navigation.CurrentPage, parameters, from);
         }
     }
 }

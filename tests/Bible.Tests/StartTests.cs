@@ -18,14 +18,14 @@ namespace Bible.Tests
         public void DatabaseIsCopiedOnceAndNeverOverwritten()
         {
             var home = Device.NewHome();
-            Device.Run(home);
+            Device.RunAt(home);
             var path = Path.Combine(home, ".bible", "Documents", "Bookmark.sqlite3");
             Assert.Equal(path, App._connection.dbPath);
             var rep = new DatabaseRepository(App._connection.sqlPlatform, path);
             Assert.Equal(8, rep.GetJsonFiles().Result.Count);
             rep.AddNotes(new Notes { Title = "kept" }).Wait();
 
-            Device.Run(home);
+            Device.RunAt(home);
 
             Assert.Equal("kept", Assert.Single(rep.GetNotes().Result).Title);
         }

@@ -60,6 +60,8 @@ namespace Bible.ViewModels
             ea.GetEvent<UpdateTitle>().Publish(result);
             // Rebuilds the tabs when verses for another chapter are published.
             _ea.GetEvent<VerseEvent>().Subscribe(ChapterUpdate);
+            _ea.GetEvent<NavigationEvent>().Subscribe(UpdateBack);
+            _ea.GetEvent<NavigationFoward>().Subscribe(UpdateFoward);
             _dialogService = _diaogService;
             
             var s = App._connection;

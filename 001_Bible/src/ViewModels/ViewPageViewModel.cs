@@ -27,9 +27,9 @@ namespace Bible.ViewModels
 
 
               // Expects a Files object under "file". The "as" cast yields null for any other type.
-              // Version has no change notice, so bindings read only its value at bind time.
               var file= parameters["file"] as Model.Files;
               Version = file.Name;
+              OnPropertyChanged(nameof(Version));
             
         }
     }
