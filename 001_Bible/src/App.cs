@@ -40,6 +40,7 @@ namespace Bible
             Container.RegisterTypeForNavigation<VersesPage>();
             Container.RegisterTypeForNavigation<TabbedVerses>();
             Container.RegisterTypeForNavigation<DiplaySettingsPage>();
+            Container.RegisterTypeForNavigation<BookmarkPage>();
         }
 
         protected override void OnInitialized()
