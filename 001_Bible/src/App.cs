@@ -41,6 +41,11 @@ namespace Bible
             Container.RegisterTypeForNavigation<TabbedVerses>();
             Container.RegisterTypeForNavigation<DiplaySettingsPage>();
             Container.RegisterTypeForNavigation<BookmarkPage>();
+            Container.RegisterTypeForNavigation<NotesPage>();
+            Container.RegisterTypeForNavigation<AddNotesPage>();
+            Container.RegisterTypeForNavigation<DisplayNotesPage>();
+            Container.RegisterTypeForNavigation<ReadingPlanPage>();
+            Container.RegisterTypeForNavigation<AddPlan>();
         }
 
         protected override void OnInitialized()

@@ -73,7 +73,7 @@ namespace Bible.ViewModels
                     break;
                 case "View":
                     // "d" formats the date with the current culture's short date pattern.
-                    await _dialogService.DisplayAlertAsync(Plan.Title, "Start Date : " + Plan.EndState.ToString("d") + "\nEnd Date   : " + Plan.EndState.ToString("d") + "\n\nNotes\n" + Plan.Notes, "Ok");
+                    await _dialogService.DisplayAlertAsync(Plan.Title, "Start Date : " + Plan.StartDate.ToString("d") + "\nEnd Date   : " + Plan.EndState.ToString("d") + "\n\nNotes\n" + Plan.Notes, "Ok");
                     break;
             }
         }
