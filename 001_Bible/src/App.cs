@@ -46,6 +46,12 @@ namespace Bible
             Container.RegisterTypeForNavigation<DisplayNotesPage>();
             Container.RegisterTypeForNavigation<ReadingPlanPage>();
             Container.RegisterTypeForNavigation<AddPlan>();
+            Container.RegisterTypeForNavigation<UnlockPage>();
+            Container.RegisterTypeForNavigation<AboutPage>();
+            Container.RegisterTypeForNavigation<ContactPage>();
+            Container.RegisterTypeForNavigation<DownloadPage>();
+            Container.RegisterTypeForNavigation<SettingsPage>();
+            Container.RegisterTypeForNavigation<MarkPage>();
         }
 
         protected override void OnInitialized()

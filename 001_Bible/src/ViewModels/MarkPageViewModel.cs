@@ -53,13 +53,14 @@ namespace Bible.ViewModels
 		}
 
 		/// <summary>
-		/// Only the first mark is used, and only BookName is copied. ChapterNumber and VerseNumber
-		/// are left as they were.
+		/// Only the first mark is used.
 		/// </summary>
 		private  void BindMarkedPage(List<Mark> obj)
 		{
 			Markpage = obj.FirstOrDefault(); 
 			BookName = Markpage.BookName;
+			ChapterNumber = Markpage.ChapterNumber.ToString();
+			VerseNumber = Markpage.VerseNumber.ToString();
 		}
 	}
 }

@@ -79,10 +79,11 @@ namespace Bible.ViewModels
 
 
 
-        public UnlockPageViewModel(IEventAggregator ea,IPageDialogService _dialogService)
+        public UnlockPageViewModel(IEventAggregator ea,IPageDialogService _dialogService, INavigationService navigationService)
         {
            
             _ea = ea;
+            _nav = navigationService;
          
             dialogService = _dialogService;
 
