@@ -41,8 +41,13 @@ public static class Phone
     public static Activity Run()
     {
         SynchronizationContext.SetSynchronizationContext(null);
-        _hostTimers = Timer.ActiveCount;
-        _hostThreads = BusyThreads();
+        // The host's own timers and busy threads: the least seen over a tenth of a second.
+        _hostTimers = _hostThreads = long.MaxValue;
+        for (int i = 0; i < 10; i++, Thread.Sleep(10))
+        {
+            _hostTimers = Math.Min(_hostTimers, Timer.ActiveCount);
+            _hostThreads = Math.Min(_hostThreads, BusyThreads());
+        }
         var home = Path.Combine(Environment.GetEnvironmentVariable("HOME"), ".bible");
         Environment.SetEnvironmentVariable("HOME", home);
         Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.DoNotVerify));
