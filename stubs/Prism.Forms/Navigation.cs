@@ -43,7 +43,7 @@ namespace Prism.Navigation
         public async Task NavigateAsync(string name, NavigationParameters parameters = null, bool? useModalNavigation = null, bool animated = true)
         {
             parameters = parameters ?? new NavigationParameters();
-            var left = Application.Current.MainPage;
+            var left = Shown(Application.Current.MainPage);
             var host = Page ?? Application.Current.MainPage;
             var pages = name.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries).Select(_container.CreatePage).ToList();
             foreach (var navigation in pages.OfType<NavigationPage>())
@@ -90,6 +90,12 @@ namespace Prism.Navigation
         {
             while (page != null && !(page is NavigationPage)) page = page.Parent;
             return page;
+        }
+
+        /// <summary>The page on screen inside the given one.</summary>
+        static Page Shown(Page page)
+        {
+            return page is NavigationPage navigation ? Shown(navigation.CurrentPage) : page is MasterDetailPage master ? Shown(master.Detail) : page;
         }
 
         /// <summary>Tells the page, its view model and the page it shows (a Detail, a current page).</summary>
