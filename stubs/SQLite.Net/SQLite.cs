@@ -101,13 +101,14 @@ namespace SQLite.Net
 
         public List<T> Query<T>(string sql, params object[] args) where T : new()
         {
+            var columns = Columns(typeof(T)).ToList();
             return Run(sql, args, statement =>
             {
                 var row = new T();
                 for (int i = 0; i < raw.sqlite3_column_count(statement); i++)
                 {
                     var name = raw.sqlite3_column_name(statement, i).utf8_to_string();
-                    var property = Columns(typeof(T)).FirstOrDefault(c => string.Equals(c.Name, name, StringComparison.OrdinalIgnoreCase)).Property;
+                    var property = columns.FirstOrDefault(c => string.Equals(c.Name, name, StringComparison.OrdinalIgnoreCase)).Property;
                     if (property != null && raw.sqlite3_column_type(statement, i) != raw.SQLITE_NULL)
                         property.SetValue(row, Read(statement, i, property.PropertyType));
                 }
