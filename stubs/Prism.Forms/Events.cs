@@ -27,22 +27,33 @@ namespace Prism.Events
 
     public abstract class EventBase
     {
-        readonly List<Delegate> _subscribers = new List<Delegate>();
+        readonly List<KeyValuePair<SubscriptionToken, Delegate>> _subscribers = new List<KeyValuePair<SubscriptionToken, Delegate>>();
 
-        protected void Add(Delegate subscriber)
+        protected SubscriptionToken Add(Delegate subscriber)
         {
-            lock (_subscribers) _subscribers.Add(subscriber);
+            var token = new SubscriptionToken();
+            lock (_subscribers) _subscribers.Add(new KeyValuePair<SubscriptionToken, Delegate>(token, subscriber));
+            return token;
         }
 
         protected Delegate[] Subscribers()
         {
-            lock (_subscribers) return _subscribers.ToArray();
+            lock (_subscribers) return _subscribers.ConvertAll(s => s.Value).ToArray();
         }
+
+        public void Unsubscribe(SubscriptionToken token)
+        {
+            lock (_subscribers) _subscribers.RemoveAll(s => s.Key == token);
+        }
+    }
+
+    public class SubscriptionToken
+    {
     }
 
     public class PubSubEvent : EventBase
     {
-        public void Subscribe(Action action) => Add(action);
+        public SubscriptionToken Subscribe(Action action) => Add(action);
 
         public void Publish()
         {
@@ -52,7 +63,10 @@ namespace Prism.Events
 
     public class PubSubEvent<TPayload> : EventBase
     {
-        public void Subscribe(Action<TPayload> action) => Add(action);
+        public SubscriptionToken Subscribe(Action<TPayload> action) => Add(action);
+
+        // Subscribers are always held strongly here, so keepSubscriberReferenceAlive changes nothing.
+        public SubscriptionToken Subscribe(Action<TPayload> action, bool keepSubscriberReferenceAlive) => Add(action);
 
         public void Publish(TPayload value)
         {

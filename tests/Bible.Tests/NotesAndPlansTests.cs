@@ -30,6 +30,14 @@ namespace Bible.Tests
         }
 
         [Fact]
+        public void NoteAddedAfterASecondNotesVisitIsStoredOnce()
+        {
+            var output = Run("tap 6", "back", "tap 6", "press Add", "type 1 First", "press Save");
+            Assert.Single(output.Split("Notes saved successfully").Skip(1));
+            Assert.Single(Database().GetNotes().Result);
+        }
+
+        [Fact]
         public void ViewShowsTheNote()
         {
             Assert.Contains("? menu: [Delete|View|Cancel]\n? FIRST\n1/2/2027: Text of First [Ok]", Run(Seed("First"), "tap 6", "tap 1", "View"));
@@ -54,7 +62,7 @@ namespace Bible.Tests
                 ((PrismApplication)Application.Current).NavigationService.NavigateAsync("DisplayNotesPage", new NavigationParameters { { "id", notes.NotesCollection[0] } });
             };
             Action shown = () => Assert.Equal("First", ((Label)((StackLayout)((ContentPage)((NavigationPage)Application.Current.MainPage).CurrentPage).Content).Children[0]).Text);
-            var output = Run(Seed("First"), "tap 6", open, shown, "press Delete", "Delete");
+            var output = Run(Seed("First"), "tap 6", "back", "tap 6", open, shown, "press Delete", "Delete");
             Assert.EndsWith("? Delete this note: [Delete|Cancel]\n? Delete: Note deleted successfully... [Ok]\nNotes\n[Add]", Last(output));
             Assert.Empty(Database().GetNotes().Result);
         }

@@ -58,25 +58,34 @@ namespace Bible.Tests
         }
 
         [Fact]
+        public void NextAfterASecondChaptersVisitStepsOneChapter()
+        {
+            var screens = Run(Chapter(1).Concat(new[] { "menu", "tap 1", "toggle 1", "press Load selected", "press Open books", "tap 1", "tap 1", "press Next", "press Back" }).ToArray()).TrimEnd().Split("\n\n");
+            Assert.StartsWith("Genesis 2 / 3\n[Search]\n[Back] [Next]\n3 chapters\n1. 1 KJV: Thus the heavens", screens[^2]);
+            Assert.StartsWith("Genesis 1 / 3\n[Search]\n[Back] [Next]\n3 chapters\n1. 1 KJV: In the beginning", screens[^1]);
+        }
+
+        [Fact]
         public void TabbedLayoutShowsATabATranslationAndPages()
         {
-            var home = NewHome();
-            Assert.Contains("Translations\n[Load selected]", Last(RunAt(home, Chapter(1).Concat(new[] { "menu", "tap 5", "type 1 Tabbed", "press Load" }).ToArray())));
-            var settings = (ContentPage)((MasterDetailPage)((NavigationPage)Application.Current.MainPage).RootPage).Detail;
-            Assert.Equal("tappedView.png", ((FileImageSource)((StackLayout)settings.Content).Children.OfType<Image>().Single().Source).File);
             string[] screens;
             try
             {
-                // The layout is kept by the app while its process lives, as when Android restarts the activity.
-                screens = RunAt(home, Chapter(1, 3).Concat(new[] { "tab 2", "press Next", "press Next", "press Next" }).ToArray()).TrimEnd().Split("\n\n");
+                screens = Run(Chapter(1).Concat(new object[] { "menu", "tap 5", "type 1 Tabbed", (System.Action)(() =>
+                {
+                    var settings = (ContentPage)((MasterDetailPage)((NavigationPage)Application.Current.MainPage).RootPage).Detail;
+                    Assert.Equal("tappedView.png", ((FileImageSource)((StackLayout)settings.Content).Children.OfType<Image>().Single().Source).File);
+                }), "press Load", "toggle 1", "toggle 3", "press Load selected", "press Open books", "tap 1", "tap 1", "tab 2", "press Next", "press Next", "press Next" }).ToArray()).TrimEnd().Split("\n\n");
             }
             finally
             {
                 App.SelectedDesign = "VersesPage";
             }
+            Assert.StartsWith("Translations\n[Load selected]", screens[^11]);
             Assert.StartsWith("Genesis 1 / 3\n[Search]\nGenesis 1\n[Back] [Next]\ntabs: KJV | BBE\nKJV\n1. 1 In the beginning God created", screens[^5]);
             Assert.Contains("tabs: KJV | BBE\nBBE\n1. 1 At the first God made", screens[^4]);
             Assert.Contains("KJV\n1. 1 Thus the heavens", screens[^3]);
+            Assert.Contains("KJV\n1. 1 Now the serpent", screens[^2]);
             Assert.Contains("[Back] [Next] (disabled)\ntabs: KJV | BBE\nKJV\n1. 1 Now the serpent", screens[^1]);
         }
 

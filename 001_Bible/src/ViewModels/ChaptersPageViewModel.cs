@@ -22,6 +22,7 @@ namespace Bible.ViewModels
 	{
 		private IEventAggregator _ea;
 		private INavigationService navigation;
+		private static SubscriptionToken _updateToken;
 
 		public string Title
 		{
@@ -167,7 +168,8 @@ namespace Bible.ViewModels
 			
 			lstChapters = App.lstChapters;
 			navigation = navigationService;
-			_ea.GetEvent<UpdateEvent>().Subscribe(UpdateFromVerses);
+			_ea.GetEvent<UpdateEvent>().Unsubscribe(_updateToken);
+			_updateToken = _ea.GetEvent<UpdateEvent>().Subscribe(UpdateFromVerses, keepSubscriberReferenceAlive: true);
 			var connection = App._connection;
 			rep = new DatabaseRepository(connection.sqlPlatform, connection.dbPath);
 

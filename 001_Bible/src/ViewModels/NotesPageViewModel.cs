@@ -31,6 +31,8 @@ namespace Bible.ViewModels
         /// </summary>
         private bool _isNull = true;
         private DatabaseRepository rep;
+        private static SubscriptionToken _updateNotesToken;
+        private static SubscriptionToken _deleteNoteToken;
         public ObservableCollection<Notes> NotesCollection
         {
             get { return _notesCollection; }
@@ -88,8 +90,10 @@ namespace Bible.ViewModels
             // PropertyChanged.
             NavigateCommand = new DelegateCommand(Navigate).ObservesCanExecute(p => IsNull);
             DisplayCommnad = new DelegateCommand(DisplayNote);
-            _ea.GetEvent<UpdateNotesEvent>().Subscribe(AddNewNotes);
-            _ea.GetEvent<DeleteNoteEvent>().Subscribe(DeleteNote);
+            _ea.GetEvent<UpdateNotesEvent>().Unsubscribe(_updateNotesToken);
+            _ea.GetEvent<DeleteNoteEvent>().Unsubscribe(_deleteNoteToken);
+            _updateNotesToken = _ea.GetEvent<UpdateNotesEvent>().Subscribe(AddNewNotes);
+            _deleteNoteToken = _ea.GetEvent<DeleteNoteEvent>().Subscribe(DeleteNote);
 
             var s = App._connection;
             rep = new DatabaseRepository(s.sqlPlatform, s.dbPath);
