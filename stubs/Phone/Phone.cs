@@ -187,13 +187,16 @@ public static class Phone
         return text != null ? new[] { text } : Children(element).SelectMany(Lines);
     }
 
-    /// <summary>What a view shows, or null for a view that shows no text of its own.</summary>
+    /// <summary>What a view shows, or null for a view that shows nothing of its own.</summary>
     static string Text(Element element)
     {
         var off = element is VisualElement visual && !visual.IsEnabled ? " (disabled)" : "";
         switch (element)
         {
-            case Label label: return string.IsNullOrEmpty(label.Text) ? null : label.Text;
+            case Label label:
+                var colour = label.TextColor.IsDefault || label.TextColor == Color.Black ? "" : $" ({label.TextColor.ToHex()})";
+                return string.IsNullOrEmpty(label.Text) ? null : label.Text + colour;
+            case Image image: return image.Source is FileImageSource file ? $"(image {file.File})" : null;
             case Button button: return $"<{button.Text}>{off}";
             case Switch toggle: return (toggle.IsToggled ? "(on)" : "(off)") + off;
             case InputView input: return $"{{{input.Text}}}{off}";

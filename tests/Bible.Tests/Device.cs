@@ -36,16 +36,6 @@ namespace Bible.Tests
         /// <summary>As Books, then opens chapter 1 of Genesis.</summary>
         public static object[] Chapter(params int[] rows) => Books(rows).Concat(new[] { "tap 1", "tap 1" }).ToArray();
 
-        /// <summary>The labels of row N of the verses on screen, in the multi-version or the tabbed layout.</summary>
-        public static List<Xamarin.Forms.Label> Row(int row)
-        {
-            var page = ((Xamarin.Forms.MasterDetailPage)((Xamarin.Forms.NavigationPage)Xamarin.Forms.Application.Current.MainPage).CurrentPage).Detail;
-            var content = ((Xamarin.Forms.ContentPage)((page as Xamarin.Forms.TabbedPage)?.CurrentPage ?? page)).Content;
-            var list = content as Xamarin.Forms.ListView ?? ((Xamarin.Forms.StackLayout)content).Children.OfType<Xamarin.Forms.ListView>().Single();
-            var cell = (Xamarin.Forms.ViewCell)((Xamarin.Forms.ITemplatedItemsView<Xamarin.Forms.Cell>)list).TemplatedItems[row - 1];
-            return ((Xamarin.Forms.StackLayout)cell.View).Children.OfType<Xamarin.Forms.Label>().Where(l => l.IsVisible).ToList();
-        }
-
         class Script : TextReader
         {
             readonly Queue<object> _steps;

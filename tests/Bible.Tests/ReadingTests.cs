@@ -1,5 +1,4 @@
 using System.Linq;
-using Xamarin.Forms;
 using Xunit;
 using static Bible.Tests.Device;
 
@@ -71,22 +70,20 @@ namespace Bible.Tests
             string[] screens;
             try
             {
-                screens = Run(Chapter(1).Concat(new object[] { "menu", "tap 5", "type 1 Tabbed", (System.Action)(() =>
-                {
-                    var settings = (ContentPage)((MasterDetailPage)((NavigationPage)Application.Current.MainPage).RootPage).Detail;
-                    Assert.Equal("tappedView.png", ((FileImageSource)((StackLayout)settings.Content).Children.OfType<Image>().Single().Source).File);
-                }), "press Load", "toggle 1", "toggle 3", "press Load selected", "press Open books", "tap 1", "tap 1", "tab 2", "press Next", "press Next", "press Next" }).ToArray()).TrimEnd().Split("\n\n");
+                screens = Run(Chapter(1).Concat(new[] { "menu", "tap 5", "type 1 Tabbed", "type 1 Multi version", "type 1 Tabbed", "press Load", "toggle 1", "toggle 3", "press Load selected", "press Open books", "tap 1", "tap 1", "tab 2", "press Next", "press Next", "press Next" }).ToArray()).TrimEnd().Split("\n\n");
             }
             finally
             {
                 App.SelectedDesign = "VersesPage";
             }
+            Assert.EndsWith("{Tabbed}\n(image tappedView.png)\n<Load>", screens[^12]);
+            Assert.EndsWith("{Multi version}\n(image multiView.png)\n<Load>", screens[^13]);
             Assert.StartsWith("Translations\n[Load selected]", screens[^11]);
-            Assert.StartsWith("Genesis 1 / 3\n[Search]\nGenesis 1\n[Back] [Next]\ntabs: KJV | BBE\nKJV\n1. 1 In the beginning God created", screens[^5]);
-            Assert.Contains("tabs: KJV | BBE\nBBE\n1. 1 At the first God made", screens[^4]);
-            Assert.Contains("KJV\n1. 1 Thus the heavens", screens[^3]);
-            Assert.Contains("KJV\n1. 1 Now the serpent", screens[^2]);
-            Assert.Contains("[Back] [Next] (disabled)\ntabs: KJV | BBE\nKJV\n1. 1 Now the serpent", screens[^1]);
+            Assert.StartsWith("Genesis 1 / 3\n[Search]\nGenesis 1\n[Back] [Next]\ntabs: KJV | BBE\nKJV\n1. 1 (#FF201F35) In the beginning God created", screens[^5]);
+            Assert.Contains("tabs: KJV | BBE\nBBE\n1. 1 (#FF009A9A) At the first God made", screens[^4]);
+            Assert.Contains("KJV\n1. 1 (#FF201F35) Thus the heavens", screens[^3]);
+            Assert.Contains("KJV\n1. 1 (#FF201F35) Now the serpent", screens[^2]);
+            Assert.Contains("[Back] [Next] (disabled)\ntabs: KJV | BBE\nKJV\n1. 1 (#FF201F35) Now the serpent", screens[^1]);
         }
 
         [Fact]

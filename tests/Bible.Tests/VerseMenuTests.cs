@@ -1,6 +1,5 @@
 using System.Linq;
 using Bible.Model;
-using Xamarin.Forms;
 using Xunit;
 using static Bible.Tests.Device;
 
@@ -27,20 +26,19 @@ namespace Bible.Tests
             Assert.Contains("? Menu: [Bookmark|Share|Highlight|Cancel]\nshare: Genesis 1 vs 3: And God said, Let there be light: and there was light.\n", Run(Steps(Chapter(1), "tap 3", "Share")));
         }
 
+        static string BlueRow(string screen) => Assert.Single(screen.Split('\n'), l => l.Contains("(#FF0000FF)"));
+
         [Fact]
         public void HighlightTurnsTheVerseBlueAndIsStoredOnce()
         {
             var home = NewHome();
-            RunAt(home, Steps(Chapter(1, 3), "tap 3", "Highlight",
-                (System.Action)(() => Assert.All(Row(3).Skip(1), l => Assert.Equal(Color.Blue, l.TextColor))),
-                "tap 4", "Cancel", "tap 3", "Highlight"));
-            Assert.All(Row(4).Skip(1), l => Assert.Equal(Color.Black, l.TextColor));
+            var screens = RunAt(home, Steps(Chapter(1, 3), "tap 3", "Highlight", "tap 4", "Cancel", "tap 3", "Highlight")).TrimEnd().Split("\n\n");
+            Assert.Equal("3. 3 KJV: And God said, Let there be light: and there was light. (#FF0000FF) BBE: And God said, Let there be light: and there was light. (#FF0000FF)", BlueRow(screens[^3]));
+            Assert.StartsWith("3. 3", BlueRow(screens[^1]));
             var highlight = Assert.Single(Database().GetHighlights().Result);
             Assert.Equal(("Genesis", 1, 3), (highlight.BookName, highlight.Chapter, highlight.verseNumber));
 
-            RunAt(home, Chapter(1));
-            Assert.All(Row(3).Skip(1), l => Assert.Equal(Color.Blue, l.TextColor));
-            Assert.All(Row(4).Skip(1), l => Assert.Equal(Color.Black, l.TextColor));
+            Assert.Equal("3. 3 KJV: And God said, Let there be light: and there was light. (#FF0000FF)", BlueRow(Last(RunAt(home, Chapter(1)))));
         }
 
         [Fact]
@@ -48,9 +46,8 @@ namespace Bible.Tests
         {
             var home = NewHome();
             RunAt(home, Steps(Chapter(1), "tap 3", "Highlight"));
-            RunAt(home, Steps(Chapter(1), "press Next", (System.Action)(() => Assert.Equal(Color.Black, Row(3)[1].TextColor))));
-            RunAt(home, Steps(Books(1), "tap 2", "tap 1"));
-            Assert.Equal(Color.Black, Row(3)[1].TextColor);
+            Assert.DoesNotContain("(#FF", Last(RunAt(home, Steps(Chapter(1), "press Next"))));
+            Assert.DoesNotContain("(#FF", Last(RunAt(home, Steps(Books(1), "tap 2", "tap 1"))));
         }
 
         [Fact]
@@ -63,12 +60,10 @@ namespace Bible.Tests
                 var output = RunAt(home, Steps(Chapter(1), "tap 3", "Bookmark", "tap 2", "Share", "tap 1", "Highlight"));
                 Assert.Contains("? Bookmark: Done bookmarking... [Ok]", output);
                 Assert.Contains("share: Genesis 1 vs 2: And the earth was without form", output);
-                Assert.Equal(Color.Blue, Row(1)[0].TextColor);
+                Assert.Equal("1. 1 (#FF0000FF) In the beginning God created the heaven and the earth.", BlueRow(Last(output)));
                 Assert.Equal("And God said, Let there be light: and there was light.", Assert.Single(Database().GetBookmarks().Result).Verse);
 
-                RunAt(home, Chapter(1));
-                Assert.Equal(Color.Blue, Row(1)[1].TextColor);
-                Assert.Equal(Color.Black, Row(2)[1].TextColor);
+                Assert.StartsWith("1. 1 (#FF201F35) In the beginning God created the heaven and the earth. (#FF0000FF)", BlueRow(Last(RunAt(home, Chapter(1)))));
             }
             finally
             {
