@@ -26,6 +26,9 @@ namespace Bible.Tests
 
         public static string Run(params object[] steps) => RunAt(NewHome(), steps);
 
+        /// <summary>The app's database where the last run left it.</summary>
+        public static Bible.Model.DatabaseRepository Database() => new Bible.Model.DatabaseRepository(App._connection.sqlPlatform, App._connection.dbPath);
+
         /// <summary>The screen printed last.</summary>
         public static string Last(string output) => output.TrimEnd().Split("\n\n").Last();
 

@@ -12,8 +12,6 @@ namespace Bible.Tests
 {
     public class NotesAndPlansTests
     {
-        static DatabaseRepository Database() => new DatabaseRepository(App._connection.sqlPlatform, App._connection.dbPath);
-
         static Action Seed(string title) => () => Database().AddNotes(new Notes { Title = title, Date = "1/2/2027", NotesText = "Text of " + title }).Wait();
 
         [Fact]

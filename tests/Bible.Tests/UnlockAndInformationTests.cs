@@ -16,7 +16,7 @@ namespace Bible.Tests
     {
         const string Locked = "1. Amplified Version Buy\n2. New King James Version Buy\n3. New Iinternational Version Buy\n4. New American King James Version Buy\n5. English Standard Version Buy";
 
-        static Files Amplified() => new DatabaseRepository(App._connection.sqlPlatform, App._connection.dbPath).GetJsonFiles().Result.Single(f => f.Path == "amp");
+        static Files Amplified() => Database().GetJsonFiles().Result.Single(f => f.Path == "amp");
 
         [Fact]
         public void FeaturesOfferOnlyTheLockedTranslations()

@@ -1,5 +1,4 @@
 using System.Linq;
-using Bible.Model;
 using Xunit;
 using static Bible.Tests.Device;
 
@@ -7,8 +6,6 @@ namespace Bible.Tests
 {
     public class VerseMenuTests
     {
-        static DatabaseRepository Database() => new DatabaseRepository(App._connection.sqlPlatform, App._connection.dbPath);
-
         static object[] Steps(object[] first, params object[] then) => first.Concat(then).ToArray();
 
         [Fact]
