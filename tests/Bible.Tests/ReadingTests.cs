@@ -101,5 +101,16 @@ namespace Bible.Tests
             Assert.Contains("3. 3 KJV: And God said, Let there be light: and there was light. BBE:", screen);
             Assert.EndsWith("4. 4 KJV: And God saw the light, that it was good: and God divided the light from the darkness.", screen);
         }
+
+        [Fact]
+        public void BookOrChapterMissingFromATranslationShowsTheOthers()
+        {
+            var john = Last(Run(Books(1, 3).Append((System.Action)(() => App.lstbbe.RemoveAt(1))).Append("tap 2").Append("tap 1").ToArray()));
+            Assert.Contains("1. 1 KJV: In the beginning was the Word, and the Word was with God, and the Word was God.\n", john);
+            Assert.DoesNotContain("BBE", john);
+            var genesis3 = Last(Run(Books(1, 3).Append("tap 1").Append((System.Action)(() => App.lstbbe[0].lstChapters.RemoveAt(2))).Append("tap 3").ToArray()));
+            Assert.StartsWith("Genesis 3 / 3", genesis3);
+            Assert.DoesNotContain("BBE", genesis3);
+        }
     }
 }

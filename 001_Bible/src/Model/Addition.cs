@@ -23,14 +23,15 @@ namespace Bible.Model
             StringConnection connection = App._connection;
             rep = new DatabaseRepository(connection.sqlPlatform, connection.dbPath);
 
-            // Loads stored highlights so HighLight can skip verses that are already highlighted.
-            DataBind();
+            // Loads stored highlights before returning, so HighLight can skip verses that are
+            // already highlighted.
+            Task.Run(DataBind).Wait();
         }
 
         Verse SelectedVerse;
 
         IEnumerable<HighLight> HighLightList;
-        private async void DataBind()
+        private async Task DataBind()
         {
             this.HighLightList = await rep.GetHighlights();
         }
@@ -109,14 +110,14 @@ namespace Bible.Model
                          await rep.AddHighlight(highlight);
 
                          // Refreshes the list so later calls see the new highlight.
-                         LoadHighLighted();
+                         await LoadHighLighted();
                      }
                  }
 
              });
         }
 
-        private async void LoadHighLighted()
+        private async Task LoadHighLighted()
         {
             this.HighLightList = await rep.GetHighlights();
 

@@ -93,10 +93,9 @@ namespace Bible.Model
             // there was none.
             if (_collection.Count > 0)
             {
-                // BookName must match exactly; when no book has that name, book is null and the
-                // next line throws.
+                // BookName must match exactly; when no book has that name, there are no chapters.
                 book = _collection.Where(p => p.BookName == Id).FirstOrDefault();
-                _chapters = book.lstChapters;
+                _chapters = book?.lstChapters ?? new ObservableCollection<Chapters>();
             }
 
             return _chapters;

@@ -173,14 +173,11 @@ namespace Bible.ViewModels
 			var connection = App._connection;
 			rep = new DatabaseRepository(connection.sqlPlatform, connection.dbPath);
 
-			LoadHighLights();
+			// Waited for on a worker thread, so HighLightList is set before a chapter can be tapped.
+			Task.Run(LoadHighLights).Wait();
 		}
 
-		/// <summary>
-		/// Runs without being awaited from the constructor. HighLightList stays unset until the
-		/// query completes.
-		/// </summary>
-		private async void LoadHighLights()
+		private async Task LoadHighLights()
 		{
 			var lst = await rep.GetHighlights();
 			HighLightList = new ObservableCollection<HighLight>(lst);
@@ -269,9 +266,9 @@ namespace Bible.ViewModels
 			if (lst != null)
 			{
 				var getVerse = lst.Where(p => p.BookName == book || p.BookName == book.TrimEnd('s'))
-					.FirstOrDefault().lstChapters.Where(p => p.ChapterNumber == chapter)
+					.FirstOrDefault()?.lstChapters.Where(p => p.ChapterNumber == chapter)
 					.FirstOrDefault()
-					.Verses.Where(p => p.VerseNumber == verse).FirstOrDefault();
+					?.Verses.Where(p => p.VerseNumber == verse).FirstOrDefault();
 
 				if (getVerse != null)
 				{
@@ -287,7 +284,8 @@ namespace Bible.ViewModels
 		}
 
 		/// <summary>
-		/// Uses the same book matching as getVerse. Returns an empty list when lstbook is null.
+		/// Uses the same book matching as getVerse. Returns an empty list when lstbook is null or
+		/// lacks the book or chapter.
 		/// </summary>
 		private List<Verse> getverseList(List<Book> lstbook, string book, int chapter)
 		{
@@ -295,9 +293,9 @@ namespace Bible.ViewModels
 			if (lstbook != null)
 			{
 				lstverseTemp = lstbook.Where(p => p.BookName == book || p.BookName == book.TrimEnd('s'))
-					.FirstOrDefault().lstChapters.Where(p => p.ChapterNumber == chapter)
+					.FirstOrDefault()?.lstChapters.Where(p => p.ChapterNumber == chapter)
 					.FirstOrDefault()
-					.Verses;
+					?.Verses ?? lstverseTemp;
 			}
 			return lstverseTemp;
 		}

@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
+using Xamarin.Forms;
 
 namespace Bible.ViewModels
 {
@@ -68,27 +69,27 @@ namespace Bible.ViewModels
             rep = new DatabaseRepository(s.sqlPlatform, s.dbPath);
 
             // This task is not awaited. The constructor returns before the tabs and highlights
-            // load, so ListTabbedView and HighLightList stay null until it finishes, and their
-            // assignments run on a thread-pool thread.
+            // load, so ListTabbedView and HighLightList stay null until it finishes; the bound
+            // ListTabbedView is set on the main thread.
             Task.Run((async () => 
             {
                 List<HighLight> _highlight = await rep.GetHighlights();
                 ObservableCollection<TabbedView> i = await Items();
-                ListTabbedView = new ObservableCollection<TabbedView>(i);
+                Device.BeginInvokeOnMainThread(() => ListTabbedView = new ObservableCollection<TabbedView>(i));
                 HighLightList = _highlight;
             }));
         }
 
         /// <summary>
         /// An empty verse list keeps the current tabs. Otherwise the tabs are cleared first and
-        /// then replaced, and Wait blocks the publisher until Items completes.
+        /// then replaced on the main thread, and Wait blocks the publisher until Items completes.
         /// </summary>
         private  void ChapterUpdate(ObservableCollection<Verses> obj)
         {
             if (obj.Count > 0)
             {
                 ListTabbedView = new ObservableCollection<TabbedView>();
-                Task.Run((async () => { ObservableCollection<TabbedView> i = await Items(); ListTabbedView = new ObservableCollection<TabbedView>(i); })).Wait();
+                Task.Run((async () => { ObservableCollection<TabbedView> i = await Items(); Device.BeginInvokeOnMainThread(() => ListTabbedView = new ObservableCollection<TabbedView>(i)); })).Wait();
                 
             }
         }

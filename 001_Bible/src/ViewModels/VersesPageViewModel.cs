@@ -252,7 +252,7 @@ namespace Bible.ViewModels
                          await rep.AddHighlight(highlight);
 
                          // Reloads the list so the next duplicate check sees the row just added.
-                         this.LoadHighLight();
+                         await this.LoadHighLight();
                      }
                  }
 
@@ -412,7 +412,8 @@ namespace Bible.ViewModels
 
             bookmark.ConfigureAwait(true);
 
-            LoadHighLight();
+            // Waited for on a worker thread, so HighLightList is set before Highlight is chosen.
+            Task.Run(LoadHighLight).Wait();
 
             this._ea.GetEvent<UpdateTitle>().Publish(_title);
 
@@ -457,7 +458,7 @@ namespace Bible.ViewModels
             IsBack = obj;
         }
 
-        private async void LoadHighLight()
+        private async Task LoadHighLight()
         {
 
             var result = await rep.GetHighlights();
