@@ -12,7 +12,7 @@ namespace Bible.Interface
     {
         Task<Files> LoadVersions(Files file);
         Task<ObservableCollection<Book>> Load();
-        Task<ObservableCollection<Chapters>> LoadChapters(string Id);
+        Task<ObservableCollection<Chapters>> LoadChapters(string bookName);
         Task InitAggre(IEventAggregator ea);
     }
 }

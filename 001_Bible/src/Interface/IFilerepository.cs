@@ -10,6 +10,6 @@ namespace Bible.Interface
     public interface IFilerepository
     {
         Task<ObservableCollection<Book>> Load();
-        Task<ObservableCollection<Chapters>> LoadChapters(string Id);
+        Task<ObservableCollection<Chapters>> LoadChapters(string bookName);
     }
 }

@@ -102,9 +102,9 @@ namespace Bible.Model
                      var highlight = new HighLight() { BookName = App.SelectedBook.BookName, Chapter = App.selectedChapter, verseNumber = SelectedVerse.VerseNumber };
 
 
-                     var x = HighLightList.Where(p => p.BookName == highlight.BookName && p.Chapter == highlight.Chapter && p.verseNumber == highlight.verseNumber).FirstOrDefault();
+                     var existing = HighLightList.Where(p => p.BookName == highlight.BookName && p.Chapter == highlight.Chapter && p.verseNumber == highlight.verseNumber).FirstOrDefault();
 
-                     if (x == null)
+                     if (existing == null)
                      {
                          SelectedVerse.Color= "Blue";
                          await rep.AddHighlight(highlight);

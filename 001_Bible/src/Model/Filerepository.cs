@@ -7,16 +7,16 @@ using System.Threading.Tasks;
 namespace Bible.Model
 {
     /// <summary>
-    /// Despite the constructor name, it holds JSON text and not a path.
+    /// Holds JSON text and not a path.
     /// </summary>
     public class Filerepository : IFilerepository
     {
         public string Content;
 
-        public Filerepository(string filename)
+        public Filerepository(string json)
         {
             // Content must be a JSON array of books; Load parses it as is.
-            Content = filename;
+            Content = json;
         }
         public ObservableCollection<Book> _collection { get; set; }
 
@@ -38,7 +38,7 @@ namespace Bible.Model
         /// <summary>
         /// Any call throws; only Load works on this type.
         /// </summary>
-        public Task<ObservableCollection<Chapters>> LoadChapters(string Id)
+        public Task<ObservableCollection<Chapters>> LoadChapters(string bookName)
         {
             throw new System.NotImplementedException();
         }

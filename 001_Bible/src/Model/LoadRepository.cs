@@ -53,9 +53,9 @@ namespace Bible.Model
         /// <summary>
         /// The argument is the JSON text itself, not a file name.
         /// </summary>
-        public LoadRepository(string filename)
+        public LoadRepository(string json)
         {
-            Content = filename;
+            Content = json;
         }
 
         public void Init(IEventAggregator ea)
@@ -85,7 +85,7 @@ namespace Bible.Model
         /// <summary>
         /// Load must run first; when _collection is still null, reading its Count throws.
         /// </summary>
-        public async Task<ObservableCollection<Chapters>> LoadChapters(string Id)
+        public async Task<ObservableCollection<Chapters>> LoadChapters(string bookName)
         {
             Book book = new Book();
             await Task.Delay(10);
@@ -94,7 +94,7 @@ namespace Bible.Model
             if (_collection.Count > 0)
             {
                 // BookName must match exactly; when no book has that name, there are no chapters.
-                book = _collection.Where(p => p.BookName == Id).FirstOrDefault();
+                book = _collection.Where(p => p.BookName == bookName).FirstOrDefault();
                 _chapters = book?.lstChapters ?? new ObservableCollection<Chapters>();
             }
 

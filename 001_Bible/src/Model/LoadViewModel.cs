@@ -28,9 +28,9 @@ namespace Bible.Model
             return response;
         }
 
-        public Task<ObservableCollection<Chapters>> LoadChapters(string Id)
+        public Task<ObservableCollection<Chapters>> LoadChapters(string bookName)
         {
-            var response = _display.LoadChapters(Id);
+            var response = _display.LoadChapters(bookName);
             return response;
         }
 

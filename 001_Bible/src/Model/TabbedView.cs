@@ -24,7 +24,7 @@ namespace Bible.Model
         }
         public List<Verse> ListVerses { get; set; }
         Verse _selectedVerse;
-        IAddition _addtion;
+        IAddition _addition;
         public Verse SelectedVerse
         {
             get
@@ -40,8 +40,8 @@ namespace Bible.Model
                 {
                     _selectedVerse = value;
 
-                    // _addtion is set only in the constructor, so every instance has one.
-                    _addtion.Display(SelectedVerse);
+                    // _addition is set only in the constructor, so every instance has one.
+                    _addition.Display(SelectedVerse);
                 }
 
             }
@@ -49,7 +49,7 @@ namespace Bible.Model
 
         public TabbedView(IPageDialogService _dialog)
         {
-            _addtion = new Addition(_dialog);
+            _addition = new Addition(_dialog);
         }
     }
 

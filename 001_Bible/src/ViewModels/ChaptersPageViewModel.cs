@@ -71,15 +71,15 @@ namespace Bible.ViewModels
 			}
 		}
 		 
-		private ObservableCollection<HighLight> _highLighList;
+		private ObservableCollection<HighLight> _highLightList;
 
 		Bible.Model.DatabaseRepository rep;
 		private Prism.Services.IPageDialogService _dialogService;
 
 		public ObservableCollection<HighLight> HighLightList
 		{
-			get { return _highLighList; }
-			set { SetProperty(ref _highLighList, value); }
+			get { return _highLightList; }
+			set { SetProperty(ref _highLightList, value); }
 		}
 		
 		/// <summary>
@@ -184,12 +184,12 @@ namespace Bible.ViewModels
 		}
 
 		/// <summary>
-		/// obj is a step added to the current chapter. Chapters are 1-based, so chapter 3 with obj
+		/// The step is added to the current chapter. Chapters are 1-based, so chapter 3 with step
 		/// 1 reads lstChapters[3], the fourth chapter.
 		/// </summary>
-		private void UpdateFromVerses(int obj)
+		private void UpdateFromVerses(int step)
 		{
-			int chapter = App.selectedChapter + obj;
+			int chapter = App.selectedChapter + step;
 			var lstChapters = App.SelectedBook.lstChapters;
 			if (chapter > 0 && chapter <= lstChapters.Count)
 			{
@@ -200,7 +200,7 @@ namespace Bible.ViewModels
 				GetMultiVerses(chapter, App.SelectedBook.lstChapters[chapter - 1].Verses);
 				_ea.GetEvent<VerseEvent>().Publish(App.lstVerses1);
 				// Advanced only after the new verses have been published.
-				App.selectedChapter += obj;
+				App.selectedChapter += step;
 
 				_ea.GetEvent<ChapterEvent>().Publish(App.selectedChapter.ToString());
 				_ea.GetEvent<TotalChaptersEvent>().Publish(lstChapters.Count.ToString());
@@ -225,7 +225,7 @@ namespace Bible.ViewModels
 		/// </summary>
 		private string GetHighLight(string BookName, int Chapter, int Verse)
 		{
-			string backgroundc = "";
+			string background = "";
 			if (HighLightList.Count > 0)
 			{
 				Func<HighLight, bool> isfound = (prop) =>
@@ -242,18 +242,18 @@ namespace Bible.ViewModels
 
 				if (found)
 				{
-					backgroundc = "Blue";
+					background = "Blue";
 				}
 				else
 				{
-					backgroundc = "#fff";
+					background = "#fff";
 				}
 			}
 			else
 			{
-				backgroundc = "#fff";
+				background = "#fff";
 			}
-			return backgroundc;
+			return background;
 		}
 
 		/// <summary>
@@ -265,14 +265,14 @@ namespace Bible.ViewModels
 			var verseString = "";
 			if (lst != null)
 			{
-				var getVerse = lst.Where(p => p.BookName == book || p.BookName == book.TrimEnd('s'))
+				var found = lst.Where(p => p.BookName == book || p.BookName == book.TrimEnd('s'))
 					.FirstOrDefault()?.lstChapters.Where(p => p.ChapterNumber == chapter)
 					.FirstOrDefault()
 					?.Verses.Where(p => p.VerseNumber == verse).FirstOrDefault();
 
-				if (getVerse != null)
+				if (found != null)
 				{
-					verseString = getVerse.ChapterVerse;
+					verseString = found.ChapterVerse;
 				}
 				else
 				{

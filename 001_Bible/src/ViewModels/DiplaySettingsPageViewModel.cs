@@ -103,8 +103,8 @@ namespace Bible.ViewModels
 		/// </summary>
 		Xamarin.Forms.ImageSource GetImage(string filename)
 		{
-			var st = new Image() { Aspect = Aspect.AspectFill, Source = Xamarin.Forms.ImageSource.FromFile(filename) };
-			return st.Source;
+			var image = new Image() { Aspect = Aspect.AspectFill, Source = Xamarin.Forms.ImageSource.FromFile(filename) };
+			return image.Source;
 		}
 	}
 }

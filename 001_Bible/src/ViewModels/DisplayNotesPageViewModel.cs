@@ -50,8 +50,8 @@ namespace Bible.ViewModels
 		{
 			// The chosen button label comes back. Any other result, such as dismissing the sheet,
 			// matches no case and does nothing.
-			var lstvalues = await _dialogService.DisplayActionSheetAsync("Delete this note", "", "", "Delete", "Cancel");
-			switch (lstvalues)
+			var choice = await _dialogService.DisplayActionSheetAsync("Delete this note", "", "", "Delete", "Cancel");
+			switch (choice)
 			{
 				case "Delete":
 					_ea.GetEvent<DeleteNoteEvent>().Publish(Note);

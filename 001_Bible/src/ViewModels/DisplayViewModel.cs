@@ -33,9 +33,9 @@ namespace Bible.ViewModels
             return _data.Load();
         }
 
-        public Task<ObservableCollection<Chapters>> LoadChapters(string Id)
+        public Task<ObservableCollection<Chapters>> LoadChapters(string bookName)
         {
-			return _data.LoadChapters(Id);
+			return _data.LoadChapters(bookName);
         }
     }
 }

@@ -15,7 +15,7 @@ namespace Bible.ViewModels
 	public class MarkPageViewModel : BindableBase
 	{
 		private IEventAggregator _ea;
-		private IPageDialogService _dialoService;
+		private IPageDialogService _dialogService;
 		private DatabaseRepository rep;
 		public Mark Markpage { get; set; }
 
@@ -45,7 +45,7 @@ namespace Bible.ViewModels
 		{
 			_ea = ea;
 			_ea.GetEvent<UpdateMarkedPage>().Subscribe(BindMarkedPage);
-			_dialoService = dialogService;
+			_dialogService = dialogService;
 			// Starts as an empty Mark so bindings have a target before the event arrives.
 			Markpage = new Mark();
 			var connection = App._connection;

@@ -76,7 +76,7 @@ namespace Bible.ViewModels
 
         public DelegateCommand NavigateCommand { get; set; }
 
-        public DelegateCommand DisplayCommnad { get; set; }
+        public DelegateCommand DisplayCommand { get; set; }
 
         public NotesPageViewModel(INavigationService navigationService, IEventAggregator ea, IPageDialogService dialogService)
         {
@@ -89,14 +89,14 @@ namespace Bible.ViewModels
             // ObservesCanExecute re-checks whether the command can run each time IsNull raises
             // PropertyChanged.
             NavigateCommand = new DelegateCommand(Navigate).ObservesCanExecute(p => IsNull);
-            DisplayCommnad = new DelegateCommand(DisplayNote);
+            DisplayCommand = new DelegateCommand(DisplayNote);
             _ea.GetEvent<UpdateNotesEvent>().Unsubscribe(_updateNotesToken);
             _ea.GetEvent<DeleteNoteEvent>().Unsubscribe(_deleteNoteToken);
             _updateNotesToken = _ea.GetEvent<UpdateNotesEvent>().Subscribe(AddNewNotes);
             _deleteNoteToken = _ea.GetEvent<DeleteNoteEvent>().Subscribe(DeleteNote);
 
-            var s = App._connection;
-            rep = new DatabaseRepository(s.sqlPlatform, s.dbPath);
+            var connection = App._connection;
+            rep = new DatabaseRepository(connection.sqlPlatform, connection.dbPath);
             // Waits for the first load so NotesCollection is filled before the page binds. This
             // replaces the empty collection created above.
             Task.Run((async () => { NotesCollection = new ObservableCollection<Notes>(await rep.GetNotes()); })).Wait();
@@ -110,16 +110,16 @@ namespace Bible.ViewModels
             switch (result)
             {
                 case "Delete":
-                    string r = await _dialogService.DisplayActionSheetAsync("Delete this note", "Cancel", "Ok");
-                    switch (r)
+                    string answer = await _dialogService.DisplayActionSheetAsync("Delete this note", "Cancel", "Ok");
+                    switch (answer)
                     {
                         case "Ok":
                             {
                                 // DeleteNotes returns the affected row count, and any value above
                                 // zero counts as deleted. The list is then reloaded from the
                                 // database so it shows what is stored.
-                                int _result = await rep.DeleteNotes(SelectedNote);
-                                if (_result > 0)
+                                int deleted = await rep.DeleteNotes(SelectedNote);
+                                if (deleted > 0)
                                 {
                                     NotesCollection = new ObservableCollection<Notes>(await rep.GetNotes());
                                     await _dialogService.DisplayAlertAsync("Delete", "Note deleted successfully....", "Ok");
@@ -190,8 +190,8 @@ namespace Bible.ViewModels
         /// </summary>
         public async void OnNavigatedTo(NavigationParameters parameters)
         {
-            var s = App._connection;
-            rep = new DatabaseRepository(s.sqlPlatform, s.dbPath);
+            var connection = App._connection;
+            rep = new DatabaseRepository(connection.sqlPlatform, connection.dbPath);
             NotesCollection = new ObservableCollection<Notes>(await rep.GetNotes());
         }
     }

@@ -50,14 +50,14 @@ namespace Bible.ViewModels
             switch (result)
             {
                 case "Delete":
-                    string r = await _dialogService.DisplayActionSheetAsync("Delete?", "Cancel", "Ok");
-                    switch (r)
+                    string answer = await _dialogService.DisplayActionSheetAsync("Delete?", "Cancel", "Ok");
+                    switch (answer)
                     {
                         case "Ok":
                             // DeletePlan returns the affected row count. On success the plan is
                             // removed from the in-memory list rather than reloading it.
-                            int i = await rep.DeletePlan(Plan);
-                            if (i > 0)
+                            int deleted = await rep.DeletePlan(Plan);
+                            if (deleted > 0)
                             {
                                 await _dialogService.DisplayAlertAsync("Delete", "Plan successfully deleted...", "Ok");
                                 ListPlans.Remove(Plan);
@@ -93,8 +93,8 @@ namespace Bible.ViewModels
             _navigationService = navigationService;
             NavigateCommand = new DelegateCommand(Navigate);
 
-            var s = App._connection;
-            rep = new DatabaseRepository(s.sqlPlatform, s.dbPath);
+            var connection = App._connection;
+            rep = new DatabaseRepository(connection.sqlPlatform, connection.dbPath);
             // Blocks until the first load finishes so ListPlans is not null when the page binds.
             Task.Run(( async () => { ListPlans = new ObservableCollection<Plan>(await rep.GetPlans()); })).Wait();
         }

@@ -48,25 +48,25 @@ namespace Bible.ViewModels
         public DelegateCommand BackCommand { get; set; }
 
 
-        public TabbedVersesViewModel(IPageDialogService _diaogService, IEventAggregator ea)
+        public TabbedVersesViewModel(IPageDialogService dialogService, IEventAggregator ea)
         {
             // Builds text such as "John 3 / 21", where 21 is App.lstChapters.Count, and publishes
             // it as the page title.
-            string result = App.SelectedBook.BookName + " " + App.selectedChapter +" / "+ App.lstChapters.Count;
+            string title = App.SelectedBook.BookName + " " + App.selectedChapter +" / "+ App.lstChapters.Count;
             _ea = ea;
 
             // Each paging button is enabled only while its flag (IsNext or IsBack) is true.
             FowardCommand = new DelegateCommand(Foward).ObservesCanExecute(p => IsNext);
             BackCommand = new DelegateCommand(Back).ObservesCanExecute(p => IsBack);
-            ea.GetEvent<UpdateTitle>().Publish(result);
+            ea.GetEvent<UpdateTitle>().Publish(title);
             // Rebuilds the tabs when verses for another chapter are published.
             _ea.GetEvent<VerseEvent>().Subscribe(ChapterUpdate);
             _ea.GetEvent<NavigationEvent>().Subscribe(UpdateBack);
             _ea.GetEvent<NavigationFoward>().Subscribe(UpdateFoward);
-            _dialogService = _diaogService;
+            _dialogService = dialogService;
             
-            var s = App._connection;
-            rep = new DatabaseRepository(s.sqlPlatform, s.dbPath);
+            var connection = App._connection;
+            rep = new DatabaseRepository(connection.sqlPlatform, connection.dbPath);
 
             // This task is not awaited. The constructor returns before the tabs and highlights
             // load, so ListTabbedView and HighLightList stay null until it finishes; the bound
@@ -74,8 +74,8 @@ namespace Bible.ViewModels
             Task.Run((async () => 
             {
                 List<HighLight> _highlight = await rep.GetHighlights();
-                ObservableCollection<TabbedView> i = await Items();
-                Device.BeginInvokeOnMainThread(() => ListTabbedView = new ObservableCollection<TabbedView>(i));
+                ObservableCollection<TabbedView> tabs = await Items();
+                Device.BeginInvokeOnMainThread(() => ListTabbedView = new ObservableCollection<TabbedView>(tabs));
                 HighLightList = _highlight;
             }));
         }
@@ -89,7 +89,7 @@ namespace Bible.ViewModels
             if (obj.Count > 0)
             {
                 ListTabbedView = new ObservableCollection<TabbedView>();
-                Task.Run((async () => { ObservableCollection<TabbedView> i = await Items(); Device.BeginInvokeOnMainThread(() => ListTabbedView = new ObservableCollection<TabbedView>(i)); })).Wait();
+                Task.Run((async () => { ObservableCollection<TabbedView> tabs = await Items(); Device.BeginInvokeOnMainThread(() => ListTabbedView = new ObservableCollection<TabbedView>(tabs)); })).Wait();
                 
             }
         }

@@ -244,9 +244,9 @@ namespace Bible.ViewModels
                      SelectedItem.Nasb.Foreground = "Blue";
 
                      var highlight = new HighLight() { BookName = App.SelectedBook.BookName, Chapter = App.selectedChapter, verseNumber = GetNumber(SelectedItem) };
-                     var x = this.HighLightList.Where(p => p.BookName == highlight.BookName && p.Chapter == highlight.Chapter && p.verseNumber == highlight.verseNumber).FirstOrDefault();
+                     var existing = this.HighLightList.Where(p => p.BookName == highlight.BookName && p.Chapter == highlight.Chapter && p.verseNumber == highlight.verseNumber).FirstOrDefault();
 
-                     if (x == null)
+                     if (existing == null)
                      {
 
                          await rep.AddHighlight(highlight);
@@ -261,43 +261,43 @@ namespace Bible.ViewModels
 
         private string GetVerse(Verses verse)
         {
-            Func<Verse, bool> empty = new Func<Verse, bool>(a => !string.IsNullOrEmpty(a.ChapterVerse));
+            Func<Verse, bool> hasText = a => !string.IsNullOrEmpty(a.ChapterVerse);
 
-            if (empty(verse.Akjv))
+            if (hasText(verse.Akjv))
             {
                 return verse.Akjv.ChapterVerse;
             }
-            else if (empty(verse.Amp))
+            else if (hasText(verse.Amp))
             {
                 return verse.Amp.ChapterVerse;
 
             }
-            else if (empty(verse.Bbe))
+            else if (hasText(verse.Bbe))
             {
                 return verse.Bbe.ChapterVerse;
 
             }
-            else if (empty(verse.Esv))
+            else if (hasText(verse.Esv))
             {
                 return verse.Esv.ChapterVerse;
 
             }
-            else if (empty(verse.Kjv))
+            else if (hasText(verse.Kjv))
             {
                 return verse.Kjv.ChapterVerse;
 
             }
-            else if (empty(verse.Nasb))
+            else if (hasText(verse.Nasb))
             {
                 return verse.Nasb.ChapterVerse;
 
             }
-            else if (empty(verse.Niv))
+            else if (hasText(verse.Niv))
             {
                 return verse.Niv.ChapterVerse;
 
             }
-            else if (empty(verse.Nkjv))
+            else if (hasText(verse.Nkjv))
             {
                 return verse.Nkjv.ChapterVerse;
 
@@ -308,43 +308,43 @@ namespace Bible.ViewModels
 
         private int GetNumber(Verses verse)
         {
-            Func<Verse, bool> empty = new Func<Verse, bool>(a => !string.IsNullOrEmpty(a.ChapterVerse));
+            Func<Verse, bool> hasText = a => !string.IsNullOrEmpty(a.ChapterVerse);
 
-            if (empty(verse.Akjv))
+            if (hasText(verse.Akjv))
             {
                 return verse.Akjv.VerseNumber;
             }
-            else if (empty(verse.Amp))
+            else if (hasText(verse.Amp))
             {
                 return verse.Amp.VerseNumber;
 
             }
-            else if (empty(verse.Bbe))
+            else if (hasText(verse.Bbe))
             {
                 return verse.Bbe.VerseNumber;
 
             }
-            else if (empty(verse.Esv))
+            else if (hasText(verse.Esv))
             {
                 return verse.Esv.VerseNumber;
 
             }
-            else if (empty(verse.Kjv))
+            else if (hasText(verse.Kjv))
             {
                 return verse.Kjv.VerseNumber;
 
             }
-            else if (empty(verse.Nasb))
+            else if (hasText(verse.Nasb))
             {
                 return verse.Nasb.VerseNumber;
 
             }
-            else if (empty(verse.Niv))
+            else if (hasText(verse.Niv))
             {
                 return verse.Niv.VerseNumber;
 
             }
-            else if (empty(verse.Nkjv))
+            else if (hasText(verse.Nkjv))
             {
                 return verse.Nkjv.VerseNumber;
 
@@ -353,7 +353,7 @@ namespace Bible.ViewModels
             return -1;
         }
 
-        private bool _isSeaching;
+        private bool _isSearching;
 
         private IEventAggregator _ea;
         private INavigationService _navigationService;
@@ -361,8 +361,8 @@ namespace Bible.ViewModels
 
         public bool IsSearching
         {
-            get { return _isSeaching; }
-            set { SetProperty(ref _isSeaching, value); }
+            get { return _isSearching; }
+            set { SetProperty(ref _isSearching, value); }
         }
 
         public bool SearchVisible
@@ -393,9 +393,9 @@ namespace Bible.ViewModels
 
             // Example title: book "Genesis", chapter 3 and 50 chapters give "Genesis 3 / 50".
             string _title = $"{App.SelectedBook.BookName} {App.selectedChapter} / {App.lstChapters.Count}";
-            this._ea.GetEvent<VerseEvent>().Subscribe(Handled);
+            this._ea.GetEvent<VerseEvent>().Subscribe(UpdateVerses);
             this._ea.GetEvent<ChapterEvent>().Subscribe(UpdateChapter);
-            this._ea.GetEvent<TotalChaptersEvent>().Subscribe(UpdateTotalChpaters);
+            this._ea.GetEvent<TotalChaptersEvent>().Subscribe(UpdateTotalChapters);
             this._ea.GetEvent<SearchEvent>().Subscribe(Search);
             this._ea.GetEvent<NavigationEvent>().Subscribe(UpdateBack);
             this._ea.GetEvent<NavigationFoward>().Subscribe(UpdateFoward);
@@ -469,7 +469,7 @@ namespace Bible.ViewModels
         }
         private void BindMarkedPage(List<Mark> obj)
         {
-            Mark mask = obj.FirstOrDefault();
+            Mark mark = obj.FirstOrDefault();
         }
 
         /// <summary>
@@ -488,7 +488,7 @@ namespace Bible.ViewModels
             }
         }
 
-        private void UpdateTotalChpaters(string obj)
+        private void UpdateTotalChapters(string obj)
         {
             TotalChapters = obj;
         }
@@ -514,7 +514,7 @@ namespace Bible.ViewModels
         /// <summary>
         /// Shows a copy of the published verses and leaves App.lstVerses1 as it is.
         /// </summary>
-        private void Handled(ObservableCollection<Verses> obj)
+        private void UpdateVerses(ObservableCollection<Verses> obj)
         {
             lstVerses = new ObservableCollection<Verses>(obj);
         }
