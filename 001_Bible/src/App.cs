@@ -20,7 +20,7 @@ namespace Bible
         public static List<Files> SelectedList;
         public static List<Files> ToogledItems;
         public static string SelectedDesign = "VersesPage";
-        public static ObservableCollection<Verses> lstVerses1;
+        public static ObservableCollection<Verses> lstChapterVerses;
         public static List<Book> lstKjv, lstAkjv, lstAmp, lstNkjv, lstNiv, lstbbe, lstNasb, lstEsv;
 
         public App(IPlatformInitializer initializer = null) : base(initializer)

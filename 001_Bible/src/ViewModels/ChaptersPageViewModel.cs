@@ -15,7 +15,7 @@ namespace Bible.ViewModels
 {
 	/// <summary>
 	/// Chapter list for the selected book. Picking a chapter builds one row per verse across eight
-	/// translations into App.lstVerses1 and opens the chosen layout. UpdateEvent steps to a
+	/// translations into App.lstChapterVerses and opens the chosen layout. UpdateEvent steps to a
 	/// neighbouring chapter.
 	/// </summary>
 	public class ChaptersPageViewModel : BindableBase,INavigationAware
@@ -50,7 +50,7 @@ namespace Bible.ViewModels
 					App.selectedChapter = ((Chapters)SelectedItem).ChapterNumber;
 					
 					// The verses are built on a worker thread, but the setter waits for it. This
-					// makes App.lstVerses1 complete before navigation starts.
+					// makes App.lstChapterVerses complete before navigation starts.
 					var task = Task.Factory.StartNew(() =>
 					{
 						GetMultiVerses(((Chapters)SelectedItem).ChapterNumber, ((Chapters)SelectedItem).Verses);
@@ -83,12 +83,12 @@ namespace Bible.ViewModels
 		}
 		
 		/// <summary>
-		/// Replaces App.lstVerses1 with one row per entry in ListVerses. A translation that lacks
+		/// Replaces App.lstChapterVerses with one row per entry in ListVerses. A translation that lacks
 		/// the verse gets empty text and IsVisible false.
 		/// </summary>
 		void GetMultiVerses(int Chapter, List<Verse> ListVerses)
 		{
-			App.lstVerses1 = new ObservableCollection<Verses>();
+			App.lstChapterVerses = new ObservableCollection<Verses>();
 			foreach (var verse in ListVerses)
 			{
 				string amp = ""; string kjv = ""; string Nkjv = ""; string Akjv = "";
@@ -139,7 +139,7 @@ namespace Bible.ViewModels
 				}
 
 				
-				App.lstVerses1.Add(new Verses
+				App.lstChapterVerses.Add(new Verses
 				{
 					Akjv = new Verse { ChapterVerse = Akjv,Color="#cf0626",id=null,Name="American King James Version", VerseNumber = verse.VerseNumber, IsVisible = !string.IsNullOrEmpty(Akjv),Foreground=foreground },
 					Amp = new Verse { ChapterVerse = amp, IsVisible = !string.IsNullOrEmpty(amp), VerseNumber = verse.VerseNumber,Name="Amplified Version",Color="#00ff7f",id=null,  Foreground = foreground },
@@ -198,7 +198,7 @@ namespace Bible.ViewModels
 				_ea.GetEvent<NavigationFoward>().Publish(true);
 
 				GetMultiVerses(chapter, App.SelectedBook.lstChapters[chapter - 1].Verses);
-				_ea.GetEvent<VerseEvent>().Publish(App.lstVerses1);
+				_ea.GetEvent<VerseEvent>().Publish(App.lstChapterVerses);
 				// Advanced only after the new verses have been published.
 				App.selectedChapter += step;
 

@@ -97,7 +97,7 @@ namespace Bible.ViewModels
         /// <summary>
         /// Runs synchronously and returns an already completed task. Tab order follows
         /// App.ToogledItems, and a Path matching none of the lowercase cases adds no tab. Every tab
-        /// is projected from the same App.lstVerses1, so index i is the same verse in each
+        /// is projected from the same App.lstChapterVerses, so index i is the same verse in each
         /// translation. Name is the upper-cased Path, for example "kjv" becomes "KJV".
         /// </summary>
         private Task<ObservableCollection<TabbedView>> Items()
@@ -110,35 +110,35 @@ namespace Bible.ViewModels
                     
                         
                     case "amp":
-                        var _newAmp = App.lstVerses1.Select((verse) => verse.Amp);
+                        var _newAmp = App.lstChapterVerses.Select((verse) => verse.Amp);
                         _viewlist.Add(new TabbedView(_dialogService) { Name = _file.Path.ToUpper(), ListVerses = _newAmp.ToList(), Title = App.SelectedBook.BookName + " " + App.selectedChapter });
                         break;
                     case "kjv":
-                        var _newKjv = App.lstVerses1.Select((verse) => verse.Kjv);
+                        var _newKjv = App.lstChapterVerses.Select((verse) => verse.Kjv);
                         _viewlist.Add(new TabbedView(_dialogService) { Name = _file.Path.ToUpper(), ListVerses = _newKjv.ToList(), Title = App.SelectedBook.BookName + " " + App.selectedChapter });
                         break;
                     case "nkjv":
-                        var _newNkjv = App.lstVerses1.Select((verse) => verse.Nkjv);
+                        var _newNkjv = App.lstChapterVerses.Select((verse) => verse.Nkjv);
                         _viewlist.Add(new TabbedView(_dialogService) { Name = _file.Path.ToUpper(), ListVerses = _newNkjv.ToList(), Title = App.SelectedBook.BookName + " " + App.selectedChapter });
                         break;
                     case "akjv":
-                        var _newAkjv = App.lstVerses1.Select((verse) => verse.Akjv);
+                        var _newAkjv = App.lstChapterVerses.Select((verse) => verse.Akjv);
                         _viewlist.Add(new TabbedView(_dialogService) { Name = _file.Path.ToUpper(), ListVerses = _newAkjv.ToList(), Title = App.SelectedBook.BookName + " " + App.selectedChapter });
                         break;
                     case "niv":
-                        var _newNiv = App.lstVerses1.Select((verse) => verse.Niv);
+                        var _newNiv = App.lstChapterVerses.Select((verse) => verse.Niv);
                         _viewlist.Add(new TabbedView(_dialogService) { Name = _file.Path.ToUpper(), ListVerses = _newNiv.ToList(), Title = App.SelectedBook.BookName + " " + App.selectedChapter });
                         break;
                     case "bbe":
-                        var _newBbe = App.lstVerses1.Select((verse) => verse.Bbe);
+                        var _newBbe = App.lstChapterVerses.Select((verse) => verse.Bbe);
                         _viewlist.Add(new TabbedView(_dialogService) { Name = _file.Path.ToUpper(), ListVerses = _newBbe.ToList(), Title = App.SelectedBook.BookName + " " + App.selectedChapter });
                         break;
                     case "nasb":
-                        var _newNasb = App.lstVerses1.Select((verse) => verse.Nasb);
+                        var _newNasb = App.lstChapterVerses.Select((verse) => verse.Nasb);
                         _viewlist.Add(new TabbedView(_dialogService) { Name = _file.Path.ToUpper(), ListVerses = _newNasb.ToList(), Title = App.SelectedBook.BookName + " " + App.selectedChapter });
                         break;
                     case "esv":
-                        var _newEsv = App.lstVerses1.Select((verse) => verse.Esv);
+                        var _newEsv = App.lstChapterVerses.Select((verse) => verse.Esv);
                         _viewlist.Add(new TabbedView(_dialogService) { Name = _file.Path.ToUpper(), ListVerses = _newEsv.ToList(), Title = App.SelectedBook.BookName + " " + App.selectedChapter });
                         break;
                 }

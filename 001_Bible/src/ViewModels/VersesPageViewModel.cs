@@ -19,7 +19,7 @@ using Xamarin.Forms.PlatformConfiguration;
 namespace Bible.ViewModels
 {
     /// <summary>
-    /// View model for the verses of the current chapter. App.lstVerses1 holds the chapter's full
+    /// View model for the verses of the current chapter. App.lstChapterVerses holds the chapter's full
     /// verse list, and lstVerses is what the page shows.
     /// </summary>
     public class VersesPageViewModel : BindableBase, INotifyPropertyChanged, INavigationAware
@@ -45,12 +45,12 @@ namespace Bible.ViewModels
                 // "LIGHT" matches "let there be light".
                 if (!string.IsNullOrEmpty(SearchText))
                 {
-                    lstVerses = new ObservableCollection<Verses>(App.lstVerses1.Where(p => p.Akjv.ChapterVerse.ToLower().Contains(SearchText.ToLower())||p.Amp.ChapterVerse.ToLower().Contains(SearchText.ToLower())));
+                    lstVerses = new ObservableCollection<Verses>(App.lstChapterVerses.Where(p => p.Akjv.ChapterVerse.ToLower().Contains(SearchText.ToLower())||p.Amp.ChapterVerse.ToLower().Contains(SearchText.ToLower())));
                 }
                 else
                 {
                     // Empty search text shows the shared App list itself, not a copy.
-                    lstVerses = App.lstVerses1;
+                    lstVerses = App.lstChapterVerses;
                 }
             }
         }
@@ -400,8 +400,8 @@ namespace Bible.ViewModels
             this._ea.GetEvent<NavigationEvent>().Subscribe(UpdateBack);
             this._ea.GetEvent<NavigationFoward>().Subscribe(UpdateFoward);
             SearchCommand = new DelegateCommand(Search).ObservesCanExecute(p => IsSearching);
-            // Starts from a copy, so filtering never changes App.lstVerses1.
-            lstVerses = new ObservableCollection<Verses>(App.lstVerses1);
+            // Starts from a copy, so filtering never changes App.lstChapterVerses.
+            lstVerses = new ObservableCollection<Verses>(App.lstChapterVerses);
             _navigationService = navigationService;
 
             StringConnection connection = App._connection;
@@ -512,7 +512,7 @@ namespace Bible.ViewModels
         }
 
         /// <summary>
-        /// Shows a copy of the published verses and leaves App.lstVerses1 as it is.
+        /// Shows a copy of the published verses and leaves App.lstChapterVerses as it is.
         /// </summary>
         private void UpdateVerses(ObservableCollection<Verses> obj)
         {
