@@ -21,7 +21,6 @@ namespace Bible.Droid
         /// </summary>
         public static StringConnection GetConnection()
         {
-            Connection = new StringConnection();
             // Must be set before the path lookup, because the copy step opens the asset by this
             // same name.
             _filename = "Bookmark.sqlite3";

@@ -69,7 +69,7 @@ namespace Bible.Model
                         // Share errors are ignored, so a failed share shows nothing.
                         try
                         {
-                            var result1 = await Plugin.Share.CrossShare.Current.Share(share);
+                            await Plugin.Share.CrossShare.Current.Share(share);
                         }
                         catch
                         {

@@ -55,15 +55,12 @@ namespace Bible.Model
         //GET All Plans
         public async Task<List<Model.Plan>> GetPlans()
         {
-            var lstChapters = await dbCon.QueryAsync<Model.Plan>("Select * From Plan");
-            // The list is already loaded, so wrapping it in a finished task adds no wait.
-            return await Task.FromResult(lstChapters);
+            return await dbCon.QueryAsync<Model.Plan>("Select * From Plan");
         }
         //GET All Highlights
         public async Task<List<Model.HighLight>> GetHighlights()
         {
-            var lstChapters = await dbCon.QueryAsync<Model.HighLight>("Select * From Highlight");
-            return await Task.FromResult(lstChapters.ToList());
+            return await dbCon.QueryAsync<Model.HighLight>("Select * From Highlight");
         }
 
         //Adding new Plan
@@ -96,14 +93,12 @@ namespace Bible.Model
         //GET All Bookmarks
         public async Task<List<Model.Bookmark>> GetBookmarks()
         {
-            var lstChapters = await dbCon.QueryAsync<Model.Bookmark>("Select * From Bookmark");
-            return await Task.FromResult(lstChapters);
+            return await dbCon.QueryAsync<Model.Bookmark>("Select * From Bookmark");
         }
         //GET All Json files
         public async Task<List<Model.Files>> GetJsonFiles()
         {
-            var lstChapters = await dbCon.QueryAsync<Model.Files>("Select * From Files");
-            return await Task.FromResult(lstChapters);
+            return await dbCon.QueryAsync<Model.Files>("Select * From Files");
         }
         /// <summary>
         /// Returns the count of inserted rows, or 0 when the insert throws for any reason, so
@@ -126,8 +121,7 @@ namespace Bible.Model
         //Get all Notes
         public async Task<List<Model.Notes>> GetNotes()
         {
-            var lstChapters = await dbCon.QueryAsync<Model.Notes>("Select * From Notes");
-            return await Task.FromResult(lstChapters);
+            return await dbCon.QueryAsync<Model.Notes>("Select * From Notes");
         }
 
 

@@ -24,20 +24,17 @@ namespace Bible.Model
 
         public Task<ObservableCollection<Book>> Load()
         {
-            var response = _display.Load();
-            return response;
+            return _display.Load();
         }
 
         public Task<ObservableCollection<Chapters>> LoadChapters(string bookName)
         {
-            var response = _display.LoadChapters(bookName);
-            return response;
+            return _display.LoadChapters(bookName);
         }
 
         public Task<Files> LoadVersions(Files file)
         {
-            var response = _display.LoadVersions(file);
-            return response;
+            return _display.LoadVersions(file);
         }
     }
 }

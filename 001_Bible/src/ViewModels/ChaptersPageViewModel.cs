@@ -179,8 +179,7 @@ namespace Bible.ViewModels
 
 		private async Task LoadHighLights()
 		{
-			var lst = await rep.GetHighlights();
-			HighLightList = new ObservableCollection<HighLight>(lst);
+			HighLightList = new ObservableCollection<HighLight>(await rep.GetHighlights());
 		}
 
 		/// <summary>

@@ -46,9 +46,7 @@ namespace Bible.ViewModels
                 SetProperty(ref _startMenu, value);
                 if (StartMenu != null)
                 {
-                    string result = StartMenu.Path;
-
-                    _navigationService.NavigateAsync(result, null, null, true);
+                    _navigationService.NavigateAsync(StartMenu.Path, null, null, true);
                     StartMenu = null;
                 }
 

@@ -184,8 +184,7 @@ namespace Bible.ViewModels
 
         private async void LoadHighLighted()
         {
-            List<HighLight> result = await rep.GetHighlights();
-            HighLightList = result;
+            HighLightList = await rep.GetHighlights();
         }
     }
 }

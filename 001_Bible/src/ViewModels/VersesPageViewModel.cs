@@ -207,7 +207,7 @@ namespace Bible.ViewModels
                         // Share errors are swallowed, so a failed share leaves the page unchanged.
                         try
                         {
-                            var result1 = await CrossShare.Current.Share(share);
+                            await CrossShare.Current.Share(share);
                         }
                         catch(Exception)
                         {
@@ -461,10 +461,7 @@ namespace Bible.ViewModels
         private async Task LoadHighLight()
         {
 
-            var result = await rep.GetHighlights();
-            var lst = result;
-
-            HighLightList = new ObservableCollection<HighLight>(lst);
+            HighLightList = new ObservableCollection<HighLight>(await rep.GetHighlights());
 
         }
         private void BindMarkedPage(List<Mark> obj)
