@@ -4,7 +4,6 @@ using SQLite.Net.Async;
 using SQLite.Net.Interop;
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Threading.Tasks;
 
 namespace Bible.Model
